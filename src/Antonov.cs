@@ -144,7 +144,7 @@ public class Antonov : Aircraft
 	{
 		// Gear can only be switched in flight and in the normal state; on the ground the call does
 		// nothing.
-		if(!isLanded && state == STATE_NORMAL)
+		if(!isLanded && state == NORMAL)
 		{
 			targetWHeelDown = !targetWHeelDown;
 			

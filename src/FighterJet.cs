@@ -204,7 +204,7 @@ public class FighterJet : Aircraft
 	
 	public override void landingGearToggle()
 	{
-		if(!isLanded && state == STATE_NORMAL)
+		if(!isLanded && state == NORMAL)
 		{
 			targetWHeelDown = !targetWHeelDown;
 

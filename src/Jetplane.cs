@@ -131,7 +131,7 @@ public class Jetplane : Aircraft
 	public override void landingGearToggle()
 	{
 		// Gear switches only in flight and in the normal state.
-		if(!isLanded && state == STATE_NORMAL)
+		if(!isLanded && state == NORMAL)
 		{
 			targetWHeelDown = !targetWHeelDown;
 			

@@ -22,7 +22,7 @@ public class LevelEndHide : MonoBehaviour
 	{	
 		// Needs an active mission with an aircraft every frame.
 		int newState = Main.instance.activeMission.aircraft.state;
-		if(newState != Aircraft.STATE_NORMAL)
+		if(newState != Aircraft.NORMAL)
 		{
 			gameObject.SetActive(false);
 		}

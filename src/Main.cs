@@ -148,6 +148,7 @@ public class Main : MonoBehaviour {
 		activeMission.weather = 0;
 		activeMission.missionDesc = "Free Flight";
 		activeMission.targetAirport = null;
+		activeMission.freeFlight = true;
 		calibration.initFreeMission(activeMission);
 		
 	}
