@@ -129,7 +129,7 @@ public static class Scene
 		// Sound
 		SoundHandler sound = Root("Sound").AddComponent<SoundHandler>();
 		sound.lowWind = Obj("LowWind", sound.transform).AddComponent<AudioSource>();
-		sound.musicSource = Obj("Music", sound.transform).AddComponent<AudioSource>();
+		sound.musicSource = Obj("MusicSource", sound.transform).AddComponent<AudioSource>();
 		sound.engineExplode = Clip("engineExplode");
 		sound.aircraftExplode = Clip("aircraftExplode", 2);
 		sound.missileLaunch = Clip("missileLaunch");
@@ -209,6 +209,7 @@ public static class Scene
 		Box(water, new Vector3(20000, 28, 20000), "Water").center = new Vector3(0, 10, 0);
 		GameObject ground = Root("Ground");
 		Box(ground, new Vector3(3000, 30, 3000), "Ground").center = new Vector3(0, 15, 0);
+		Box(Root("Tower"), new Vector3(20, 100, 20), "Obstacle").center = new Vector3(-300, 80, 300);
 		GameObject airport = Root("Airport");
 		airport.AddComponent<AirportHandler>();
 		GameObject runway = Obj("Runway", airport.transform);
@@ -370,6 +371,8 @@ public static class Scene
 		main.island = island;
 		Button("Play", mainMenu.transform, main, "initGameMode");
 		Button("MoreGamesButton", mainMenu.transform, main, "initMoreGames");
+		Button("Back", gameMode.transform, main, "initMainMenu");
+		Button("Back", levelSelect.transform, main, "initGameMode");
 		SuccessScreen success = Success(screen, gameScreen, main);
 		gameScreen.successScreen = success;
 		Start(prefabHolder, moreGames.gameObject);

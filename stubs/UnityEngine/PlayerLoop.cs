@@ -138,7 +138,8 @@ namespace UnityEngine
 		static bool Ready(Coroutine c)
 		{
 			if (c.waiting is WaitForSeconds) return Time.time >= c.wakeTime;
-			if (c.waiting is WWW w) return w.isDone;
+			// Frames run faster than the clock here: a frame that waits on a download waits until it is done.
+			if (c.waiting is WWW w) return w.WaitUntilDone();
 			if (c.waiting is Coroutine inner) return inner.done;
 			return true;
 		}

@@ -41,6 +41,7 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return download.IsCompleted; } }
+		internal bool WaitUntilDone() { download.Wait(); return true; }
 		public string error { get { download.Wait(); return failure; } }
 		public byte[] bytes { get { return download.Result; } }
 

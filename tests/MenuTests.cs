@@ -1,0 +1,67 @@
+using UnityEngine;
+using Xunit;
+
+public class MenuTests : GameTest
+{
+	[Fact]
+	public void LaunchReadsProgressStartsTheAdvertFetchAndShowsTheMenu()
+	{
+		Main main = StartGame("flightTime=450\nairlinerCompleted=2\n");
+		Assert.Equal(450, main.flightTime);
+		Assert.Equal(2, main.airlinerCompleted);
+		Assert.Contains("download xml", Output);
+		Assert.Contains("AdMob: interstitials requested", Output);
+		Assert.Equal("Music: ON", Text("MusicText"));
+		Assert.Equal("SFX: ON", Text("SfxText"));
+		Assert.False(Shown("GameMode"));
+		Assert.Same(main.soundHandler.menuMusic, main.soundHandler.musicSource.clip);
+	}
+
+	[Fact]
+	public void SoundTogglesSetTextsAndVolumesAndMutedEffectsAreNotPlayed()
+	{
+		Main main = StartGame();
+		Run("tap Music", "tap SFX");
+		Assert.Equal("Music: OFF", Text("MusicText"));
+		Assert.Equal("SFX: OFF", Text("SfxText"));
+		Assert.Equal(0, main.soundHandler.musicSource.volume);
+		Assert.Equal(0, main.soundHandler.lowWind.volume);
+		main.soundHandler.playAudio(main.soundHandler.alarm, Vector3.zero);
+		Assert.False(Shown("alarm"));
+
+		Run("tap SFX");
+		main.soundHandler.playAudio(main.soundHandler.alarm, Vector3.zero);
+		Assert.True(Shown("alarm"));
+		Run("frames 20");
+		Assert.False(Shown("alarm"));
+
+		// The same track is not restarted; null stops the music.
+		main.soundHandler.musicSource.Stop();
+		main.soundHandler.playMusic(main.soundHandler.menuMusic);
+		Assert.False(main.soundHandler.musicSource.isPlaying);
+		main.soundHandler.playMusic(main.soundHandler.gameNormalMusic);
+		Assert.True(main.soundHandler.musicSource.isPlaying);
+		main.soundHandler.playMusic(null);
+		Assert.False(main.soundHandler.musicSource.isPlaying);
+	}
+
+	[Fact]
+	public void ModeSelectUnlocksTilesByExperienceAndLockedTilesIgnoreTaps()
+	{
+		StartGame("flightTime=300\n");
+		Run("tap Play");
+		Assert.Equal("300 Experience", Text("Experience"));
+		Assert.True(Main.instance.gameMode.commercialRandom.locked.activeSelf);
+		Assert.True(Main.instance.gameMode.commercialFree.unlocked.activeSelf);
+		Run("tap Random");
+		Assert.False(Shown("LevelSelect"));
+
+		Run("tap Campaign");
+		Assert.Equal("Campaign", Text("Mode"));
+		Assert.False(Shown("GameMode"));
+
+		Run("tap Back", "tap FreeFlight");
+		Assert.True(Shown("CalibrateDisplay"));
+		Assert.True(Main.instance.activeMission.freeFlight);
+	}
+}
