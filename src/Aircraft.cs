@@ -1089,7 +1089,7 @@ public class Aircraft : MonoBehaviour {
             else if (tiltInputY < -0.15f)
             {
 
-                forceUp = Mathf.Min(0, forceUp - tiltInputY * decelerationUp);
+                forceUp = Mathf.Min(0, forceUp + tiltInputY * decelerationUp);
             }
             else
             {

@@ -66,6 +66,7 @@ public class LevelSelectObject : MonoBehaviour {
 			destinationText.text = "Mission:\n"+mission.missionDesc;
 			rewardText.text = "Rewards:\n"+mission.flightReward+" Experience";
 		} else {
+			isUnlocked = false;
 			locked.SetActive(true);
 			requirementText.text = "Required:\n"+mission.flightRequirement +" Experience";
 		}

@@ -65,3 +65,63 @@ public class MenuTests : GameTest
 		Assert.True(Main.instance.activeMission.freeFlight);
 	}
 }
+
+public class LevelSelectTests : GameTest
+{
+	static LevelSelectObject Level(int number)
+	{
+		foreach (LevelSelectObject level in Object.FindObjectsOfType<LevelSelectObject>())
+			if (level.numText.text == number.ToString()) return level;
+		return null;
+	}
+
+	[Fact]
+	public void CampaignRequirementsAddUpWithLocksAndCompletedMarks()
+	{
+		StartGame("flightTime=250\nairlinerCompleted=2\n");
+		Run("tap Play", "tap Campaign");
+		Assert.Equal("250 Experience", Text("Experience"));
+		Assert.Equal("Required:\n450 Experience", Level(4).requirementText.text);
+		Assert.True(Level(3).unlocked.activeSelf);
+		Assert.True(Level(4).locked.activeSelf);
+		Assert.True(Level(2).completed.activeSelf);
+		Assert.False(Level(3).completed.activeSelf);
+
+		Level(4).gameObject.SendMessage("startMission");
+		Assert.False(Shown("CalibrateDisplay"));
+
+		Run("tap Next", "frames 100");
+		Assert.True(Shown("Prev"));
+		Assert.Equal(-10, Commands.Find("Levels").transform.position.x, 1);
+
+		Run("tap Level(Clone)#3");
+		Assert.True(Shown("CalibrateDisplay"));
+		Assert.Equal("0 %", Text("CalibrateText"));
+	}
+
+	[Fact]
+	public void RandomListHoldsFifteenSortedByRewardWithTheRequirementAdded()
+	{
+		StartGame("flightTime=1000\n");
+		Run("tap Play", "tap Random");
+		Assert.Equal("Random", Text("Mode"));
+		Assert.True(Shown("FreeFlight"));
+		int previous = 0, locked = 0;
+		for (int number = 1; number <= 15; number++)
+		{
+			LevelSelectObject level = Level(number);
+			Assert.True(level.mission.flightReward >= previous);
+			previous = level.mission.flightReward;
+			if (level.locked.activeSelf) locked++;
+		}
+		Assert.True(locked >= 13);
+
+		Run("tap ChangeAircraft", "tap ChangeMode");
+		Assert.Equal(3, Main.instance.levelSelect.aircraftMode);
+		Assert.True(Main.instance.levelSelect.isCampaign);
+
+		Run("tap FreeFlight");
+		Assert.True(Main.instance.activeMission.freeFlight);
+		Assert.True(Shown("CalibrateDisplay"));
+	}
+}
