@@ -433,6 +433,7 @@ public static class Scene
 		hud.airportHeightObject = Obj("AirportHeight", t);
 		hud.altitudeAirportTxt = Text("AirportAltitude", hud.airportHeightObject.transform);
 		hud.autoPilotBut = Obj("AutopilotWarning", t);
+		hud.autoPilotBut.SetActive(false);
 		hud.autoLand = Obj("AutoLand", t);
 		hud.airportGuide = Obj("AirportGuide", t).transform;
 		hud.aircraftGuide = Obj("AircraftGuide", t).transform;

@@ -78,6 +78,8 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		/// <summary>Every layer but Ignore Raycast (2).</summary>
+		public const int DefaultRaycastLayers = ~(1 << 2);
 		const float Touch = 0.01f;
 		internal static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
@@ -177,12 +179,12 @@ namespace UnityEngine
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
 		{
-			return Raycast(origin, direction, out hitInfo, float.PositiveInfinity, ~0);
+			return Raycast(origin, direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
 		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
 		{
-			return Raycast(origin, direction, out hitInfo, maxDistance, ~0);
+			return Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers);
 		}
 
 		/// <summary>The nearest box on the masked layers; a ray starting inside a box does not hit it.</summary>

@@ -1,0 +1,85 @@
+using UnityEngine;
+using Xunit;
+
+public class CombatTests : GameTest
+{
+	[Fact]
+	public void LockedEnemyIsHitByAHomingMissileThenTheKillCameraFollowsItUntilItIsGone()
+	{
+		StartGame("flightTime=100\n");
+		Aircraft aircraft = Fly("Campaign", 2);
+		MissionObject mission = Main.instance.activeMission;
+		Assert.Equal(1, mission.enemyCount);
+		Assert.Null(mission.getTarget());
+		enemyJet enemy = Object.FindObjectsOfType<enemyJet>()[0];
+		enemy.setAI(Enemy.DUMB);
+		enemy.transform.position = aircraft.transform.position + aircraft.transform.forward * 150;
+		Assert.True(FramesUntil(() => enemy.isLocked, 5));
+		Assert.Same(enemy.transform, mission.getTarget());
+
+		Run("tap Fire");
+		Assert.Equal("READY", Text("MissileText"));
+		Run("tap Fire");
+		Assert.Equal("EMPTY", Text("MissileText"));
+		Assert.True(FramesUntil(() => enemy.health <= 0, 100));
+		Assert.Contains(Text("Chat"), Main.instance.enemyDownChat);
+		Assert.Equal(0, mission.enemyCount);
+		Assert.True(mission.killCamMode);
+		Run("frames 1");
+		Transform cam = Main.instance.gameCam.transform;
+		Assert.InRange((cam.position - (enemy.transform.position + mission.killPos)).magnitude, 0, 2);
+
+		Run("frames 200");
+		Assert.Equal("READY", Text("MissileText"));
+		Assert.True(enemy == null);
+		Assert.False(mission.killCamMode);
+		Assert.Equal(0, (cam.position - aircraft.cameraAnchor.position).magnitude, 1);
+	}
+
+	[Fact]
+	public void AnEnemyMissileWarnsThenHitsAndTheAircraftFalls()
+	{
+		StartGame();
+		Aircraft aircraft = Fly("PrivateCampaign");
+		missileHandler missile = Object.Instantiate(Main.instance.missile, aircraft.transform.position - aircraft.transform.forward * 100, aircraft.transform.rotation);
+		missile.init(aircraft.transform, 50, 140, false);
+		Assert.Equal("MissileEnemy", missile.tag);
+		Run("frames 15");
+		Assert.True(aircraft.missileDanger > 0);
+		Assert.True(Shown("AutopilotWarning"));
+		Assert.True(FramesUntil(() => aircraft.state == Aircraft.FALLING, 100));
+		Assert.True(missile == null);
+	}
+
+	[Fact]
+	public void TurretsStandInTheirAreaAndFireAtThePlayerAndEliteJetsTakeMoreHits()
+	{
+		StartGame();
+		Aircraft aircraft = Fly("PrivateCampaign");
+		MissionObject mission = Main.instance.activeMission;
+		Enemy turret = mission.addEnemy(Enemy.TURRET);
+		Assert.IsType<TurretObject>(turret);
+		bool inArea = false;
+		foreach (turretSpawnPoint area in Main.instance.turretSpawnPoints)
+		{
+			Vector3 d = turret.transform.position - area.transform.position;
+			inArea |= Mathf.Abs(d.x) <= area.width && Mathf.Abs(d.z) <= area.height && d.y == 0;
+		}
+		Assert.True(inArea);
+		aircraft.transform.position = turret.transform.position + new Vector3(0, 100, 300);
+		Run("frames 2");
+		Assert.Equal("AA MISSILE", Text("Level"));
+		Assert.Contains(Object.FindObjectsOfType<missileHandler>(), m => !m.isPlayer);
+
+		enemyJet legend = (enemyJet)mission.addEnemy(Enemy.LEGENDARY);
+		Assert.Equal(2, mission.enemyCount);
+		Assert.Equal(3, legend.health);
+		Run("frames 1");
+		legend.setAI(Enemy.DUMB);
+		Vector3 behind = legend.transform.position - legend.transform.forward * 20;
+		Object.Instantiate(Main.instance.missile, behind, legend.transform.rotation).init(legend.transform, 100, 300, true);
+		Assert.True(FramesUntil(() => legend.health == 2, 50));
+		Assert.Equal(2, mission.enemyCount);
+		Assert.True(legend.smoke.activeSelf);
+	}
+}
