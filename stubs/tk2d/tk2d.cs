@@ -16,11 +16,7 @@ public class tk2dSpriteCollectionData : MonoBehaviour
 
 public class tk2dSpriteCollectionSize
 {
-	public float pixelsPerMeter;
-	public static tk2dSpriteCollectionSize PixelsPerMeter(float pixelsPerMeter)
-	{
-		return new tk2dSpriteCollectionSize { pixelsPerMeter = pixelsPerMeter };
-	}
+	public static tk2dSpriteCollectionSize PixelsPerMeter(float pixelsPerMeter) { return new tk2dSpriteCollectionSize(); }
 }
 
 public class tk2dSprite : MonoBehaviour
@@ -31,7 +27,7 @@ public class tk2dSprite : MonoBehaviour
 
 	public void SetSprite(int newSpriteId) { spriteId = newSpriteId; }
 
-	/// <summary>A new object with a sprite of the texture, scaled to its size; its collection sits on an object of its own.</summary>
+	/// <summary>A new object with a sprite of the texture; its collection sits on an object of its own.</summary>
 	public static GameObject CreateFromTexture(Texture2D texture, tk2dSpriteCollectionSize size, Rect region, Vector2 anchor)
 	{
 		GameObject collection = new GameObject("SpriteCollection");
@@ -40,7 +36,6 @@ public class tk2dSprite : MonoBehaviour
 		tk2dSprite sprite = go.AddComponent<tk2dSprite>();
 		sprite.Collection = collection.GetComponent<tk2dSpriteCollectionData>();
 		go.AddComponent<Renderer>();
-		go.transform.localScale = new Vector3(region.width / size.pixelsPerMeter, region.height / size.pixelsPerMeter, 1);
 		return go;
 	}
 }
