@@ -71,15 +71,22 @@ public class CombatTests : GameTest
 		Assert.Equal("AA MISSILE", Text("Level"));
 		Assert.Contains(Object.FindObjectsOfType<missileHandler>(), m => !m.isPlayer);
 
+		enemyJet chaser = (enemyJet)mission.addEnemy(Enemy.BASIC);
+		Run("frames 1");
+		int missiles = Object.FindObjectsOfType<missileHandler>().Length;
+		chaser.transform.position = aircraft.transform.position - aircraft.transform.forward * 10;
+		chaser.transform.rotation = aircraft.transform.rotation;
+		Assert.True(FramesUntil(() => Object.FindObjectsOfType<missileHandler>().Length > missiles, 5));
+
 		enemyJet legend = (enemyJet)mission.addEnemy(Enemy.LEGENDARY);
-		Assert.Equal(2, mission.enemyCount);
 		Assert.Equal(3, legend.health);
 		Run("frames 1");
+		int count = mission.enemyCount;
 		legend.setAI(Enemy.DUMB);
 		Vector3 behind = legend.transform.position - legend.transform.forward * 20;
 		Object.Instantiate(Main.instance.missile, behind, legend.transform.rotation).init(legend.transform, 100, 300, true);
 		Assert.True(FramesUntil(() => legend.health == 2, 50));
-		Assert.Equal(2, mission.enemyCount);
+		Assert.Equal(count, mission.enemyCount);
 		Assert.True(legend.smoke.activeSelf);
 	}
 }

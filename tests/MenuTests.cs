@@ -116,6 +116,14 @@ public class LevelSelectTests : GameTest
 		}
 		Assert.True(locked >= 13);
 
+		Assert.Empty(Main.instance.gameScreen.missionMain.enemyAIList);
+		LevelSelectObject first = Level(1);
+		first.gameObject.SendMessage("startMission");
+		Run("tilt 0 -0.7 -0.7", "frames 40");
+		Assert.Equal(first.mission.enemyAIList.Count, Main.instance.activeMission.enemyCount);
+		Assert.IsType<FighterJet>(Main.instance.activeMission.aircraft);
+		Run("tap Back", "frames 1");
+
 		Run("tap ChangeAircraft", "tap ChangeMode");
 		Assert.Equal(3, Main.instance.levelSelect.aircraftMode);
 		Assert.True(Main.instance.levelSelect.isCampaign);
