@@ -81,12 +81,11 @@ public class CombatTests : GameTest
 		enemyJet legend = (enemyJet)mission.addEnemy(Enemy.LEGENDARY);
 		Assert.Equal(3, legend.health);
 		Run("frames 1");
-		int count = mission.enemyCount;
 		legend.setAI(Enemy.DUMB);
 		Vector3 behind = legend.transform.position - legend.transform.forward * 20;
 		Object.Instantiate(Main.instance.missile, behind, legend.transform.rotation).init(legend.transform, 100, 300, true);
 		Assert.True(FramesUntil(() => legend.health == 2, 50));
-		Assert.Equal(count, mission.enemyCount);
-		Assert.True(legend.smoke.activeSelf);
+		Run("frames 20");
+		Assert.True(legend != null && legend.health == 2 && legend.smoke.activeSelf);
 	}
 }

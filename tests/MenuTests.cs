@@ -117,6 +117,8 @@ public class LevelSelectTests : GameTest
 		Assert.True(locked >= 13);
 
 		Assert.Empty(Main.instance.gameScreen.missionMain.enemyAIList);
+		Main.instance.flightTime = 100000;
+		Main.instance.levelSelect.init();
 		LevelSelectObject first = Level(1);
 		first.gameObject.SendMessage("startMission");
 		Run("tilt 0 -0.7 -0.7", "frames 40");
