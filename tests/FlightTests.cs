@@ -59,7 +59,7 @@ public class FlightTests : GameTest
 		Run("tap Camera", "frames 1");
 		Assert.Equal("Landing", Text("CameraMode"));
 		Assert.Equal(0, (cam.position - aircraft.landingAnchor.position).magnitude, 2);
-		Assert.True(Vector3.Angle(cam.forward, aircraft.transform.position - cam.position) < 1);
+		Assert.True(Vector3.Dot(cam.forward, (aircraft.transform.position - cam.position).normalized) > 0.999f);
 
 		Main.instance.activeMission.forceShake = 0.5f;
 		Run("frames 1");

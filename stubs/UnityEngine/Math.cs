@@ -23,7 +23,6 @@ namespace UnityEngine
 			float m = d.magnitude;
 			return m <= maxDelta || m == 0 ? target : current + d / m * maxDelta;
 		}
-		public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ")"; }
 	}
 
 	public struct Vector3
@@ -58,11 +57,6 @@ namespace UnityEngine
 		}
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp01(t); }
-		public static float Angle(Vector3 a, Vector3 b)
-		{
-			float d = a.magnitude * b.magnitude;
-			return d < 1e-10f ? 0 : (float)Math.Acos(Mathf.Clamp(Dot(a, b) / d, -1, 1)) * Mathf.Rad2Deg;
-		}
 		public override string ToString() { return "(" + x.ToString("0.0") + ", " + y.ToString("0.0") + ", " + z.ToString("0.0") + ")"; }
 	}
 
@@ -238,8 +232,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random();
-		/// <summary>Seeds the generator, so a run can be repeated.</summary>
-		public static void InitState(int seed) { rng = new System.Random(seed); }
 		public static float value { get { return (float)rng.NextDouble(); } }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (max - min) * (float)(rng.Next(0, 16777217) / 16777216.0); }
@@ -267,10 +259,6 @@ namespace UnityEngine
 		public static bool operator !=(Color a, Color b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Color c && c == this; }
 		public override int GetHashCode() { return (r, g, b, a).GetHashCode(); }
-		public override string ToString()
-		{
-			return this == white ? "white" : this == black ? "black" : this == red ? "red" : this == green ? "green" : this == blue ? "blue" : "(" + r + ", " + g + ", " + b + ")";
-		}
 	}
 
 	public struct Rect

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum RigidbodyConstraints { None = 0, FreezeRotation = 112, FreezeAll = 126 }
+	public enum RigidbodyConstraints { None = 0, FreezeRotation = 112 }
 
 	public class Rigidbody : Component
 	{

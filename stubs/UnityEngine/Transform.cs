@@ -17,7 +17,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
 		public Vector3 lossyScale
 		{
@@ -36,7 +35,7 @@ namespace UnityEngine
 			set { localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
@@ -90,6 +89,5 @@ namespace UnityEngine
 			Vector3 dir = worldPosition - position;
 			if (dir.sqrMagnitude > 0) rotation = Quaternion.LookRotation(dir);
 		}
-		public void LookAt(Transform target) { LookAt(target.position); }
 	}
 }

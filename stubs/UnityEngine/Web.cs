@@ -9,7 +9,7 @@ using StbImageWriteSharp;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { ARGB32 = 5 }
 
 	public class WWW : IDisposable
 	{
@@ -56,7 +56,6 @@ namespace UnityEngine
 		public int width { get; private set; }
 		public int height { get; private set; }
 
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.width = width;
