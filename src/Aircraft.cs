@@ -929,6 +929,7 @@ public class Aircraft : MonoBehaviour {
                 }
             }
 
+            if (inDanger > 0) inDanger -= Time.deltaTime;
             //risky business
             if (missileDanger > 0)
             {

@@ -213,6 +213,7 @@ public class LevelSelect : MonoBehaviour {
 			}
 		} else {
 			levelSelected++;
+			levelSelectors[levelSelected].init();
 			levelSelectors[levelSelected].startMission();
 		}
 	}

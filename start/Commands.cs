@@ -15,14 +15,14 @@ public static class Commands
 			switch (w[0])
 			{
 				case "frames": for (int i = int.Parse(w[1]); i > 0; i--) PlayerLoop.Frame(); break;
-				case "tap": Tap(w[1], w.Length > 2 ? w[2] : null); break;
+				case "tap": Tap(w[1], w.Length > 2 ? w[2] : null); PlayerLoop.Frame(); break;
 				case "tilt": Input.acceleration = new Vector3(Number(w[1]), Number(w[2]), Number(w[3])); break;
 				case "stick": Stick(w[1] == "left" ? Main.instance.gamePad.leftPad : Main.instance.gamePad.rightPad, w); break;
 				case "drag": Drag(Number(w[1])); break;
 				case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); PlayerLoop.Frame(); break;
 				case "click": GUI.Click(line.Trim().Substring(6).Trim()); PlayerLoop.Frame(); break;
 				case "show": Show(w.Length > 1 ? Find(w[1]) : null, 0); break;
-				case "quit": return false;
+				case "quit": PlayerPrefs.Save(); return false;
 				default: Console.WriteLine("unknown command: " + w[0]); break;
 			}
 		}
@@ -91,7 +91,10 @@ public static class Commands
 		}
 		if (!root.activeSelf) return;
 		tk2dTextMesh text = root.GetComponent<tk2dTextMesh>();
-		Console.WriteLine(new string(' ', depth * 2) + root.name + (text != null ? " \"" + text.text.Replace("\n", " / ") + "\"" : "") + (root.transform.position.sqrMagnitude > 0 ? " " + root.transform.position : ""));
+		ParticleSystem particles = root.GetComponent<ParticleSystem>();
+		ParticleEmitter emitter = root.GetComponent<ParticleEmitter>();
+		bool emitting = (particles != null && particles.enableEmission) || (emitter != null && emitter.emit);
+		Console.WriteLine(new string(' ', depth * 2) + root.name + (text != null ? " \"" + text.text.Replace("\n", " / ") + "\"" : "") + (text != null && text.color != Color.white ? " " + text.color : "") + (root.transform.position.sqrMagnitude > 0 ? " " + root.transform.position : "") + (emitting ? " emitting" : ""));
 		for (int i = 0; i < root.transform.childCount; i++) Show(root.transform.GetChild(i).gameObject, depth + 1);
 	}
 }

@@ -12,5 +12,6 @@ public static class Program
 		PlayerLoop.Frame();
 		string line;
 		while ((line = Console.ReadLine()) != null && Commands.Run(line)) { }
+		if (line == null) PlayerPrefs.Save();
 	}
 }

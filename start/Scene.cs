@@ -169,7 +169,7 @@ public static class Scene
 		missileBody.useGravity = false;
 
 		enemyJet enemy = Obj("EnemyJet", prefabs).AddComponent<enemyJet>();
-		Box(enemy.gameObject, new Vector3(8, 3, 8), "Enemy");
+		Box(enemy.gameObject, new Vector3(8, 3, 8), "Enemy", 2);
 		enemy.model = Obj("Model", enemy.transform).transform;
 		enemy.smoke = Obj("Smoke", enemy.transform);
 
@@ -220,7 +220,7 @@ public static class Scene
 		homeBase.anchor = Obj("Anchor", runway.transform, 0, 33, 230).transform;
 
 		GameObject turretAreas = Root("TurretAreas");
-		turretSpawnPoint[] turretSpawnPoints = { Obj("TurretArea", turretAreas.transform, 300, 33, 500).AddComponent<turretSpawnPoint>(), Obj("TurretArea", turretAreas.transform, -400, 33, 800).AddComponent<turretSpawnPoint>() };
+		turretSpawnPoint[] turretSpawnPoints = { Obj("TurretArea", turretAreas.transform, 1100, 33, -900).AddComponent<turretSpawnPoint>(), Obj("TurretArea", turretAreas.transform, -1100, 33, -900).AddComponent<turretSpawnPoint>() };
 
 		AirPath airPath = Root("AirPath").AddComponent<AirPath>();
 		airPath.paths = new[] { Obj("Point", airPath.transform, 500, 200, 500).transform, Obj("Point", airPath.transform, -500, 250, 500).transform, Obj("Point", airPath.transform, -500, 200, -500).transform, Obj("Point", airPath.transform, 500, 250, -500).transform };
@@ -236,6 +236,7 @@ public static class Scene
 		Weather weather = Root("Weather").AddComponent<Weather>();
 		weather.rain = Obj("Rain", weather.transform).AddComponent<ParticleEmitter>();
 		weather.sand = Particles("Sand", weather.transform);
+		weather.sand.enableEmission = false;
 
 		// Game screen: HUD, game interface with the pads, fail and success screens, weather points
 		GameScreen gameScreen = Root("GameScreen").AddComponent<GameScreen>();
@@ -246,15 +247,11 @@ public static class Scene
 		gameScreen.airlinerLandings = new[] { homeBase };
 		gameScreen.jetFighter = fighterJet;
 		gameScreen.missionMain = Obj("RandomMission", prefabs).AddComponent<MissionObject>();
-		gameScreen.HUD = Hud(screen, lockTarget);
+		gameScreen.HUD = Hud(gameScreen, lockTarget);
 		GameObject gameInterface = Obj("GameInterface", screen);
 		gameScreen.gameInterface = gameInterface;
-		Button("Gear", gameInterface.transform, gameScreen, "landingGearToggle");
-		Button("Autopilot", gameInterface.transform, gameScreen, "toggleAutoPilot");
-		Button("Fire", gameInterface.transform, gameScreen, "fireMissile");
 		Button("Camera", gameInterface.transform, gameScreen, "changeCamera");
 		Button("Back", gameInterface.transform, gameScreen, "backToMenu");
-		Button("Skip", gameInterface.transform, gameScreen, "skipLanding");
 		GamePad gamePad = Obj("GamePad", gameInterface.transform).AddComponent<GamePad>();
 		gamePad.leftPad = Pad("LeftPad", gamePad.transform, -4.5f);
 		gamePad.rightPad = Pad("RightPad", gamePad.transform, 4.5f);
@@ -314,7 +311,7 @@ public static class Scene
 		MoreGamesPage moreGames = MoreGames(advertIcon);
 
 		// Campaigns, 15 missions each
-		MissionObject[] jetMissions = Campaign("JetMission", prefabs, i => fighterJet, true);
+		MissionObject[] jetMissions = Campaign("JetMission", prefabs, i => i % 5 == 2 ? (Aircraft)jetplane : fighterJet);
 		tutorialScript tutorial = jetMissions[0].gameObject.AddComponent<tutorialScript>();
 		tutorial.takeOff = Text("TakeOffHint", tutorial.transform, "Take off").gameObject;
 		tutorial.hideLanding = Text("GearHint", tutorial.transform, "Close the landing gear").gameObject;
@@ -322,11 +319,11 @@ public static class Scene
 		tutorial.fireMissile = Text("FireHint", tutorial.transform, "Fire a missile").gameObject;
 		tutorial.landing = Text("LandingHint", tutorial.transform, "Land at the base").gameObject;
 		jetMissions[0].missionDesc = "Training flight";
-		MissionObject[] heliMissions = Campaign("HeliMission", prefabs, i => helicopter, false);
+		MissionObject[] heliMissions = Campaign("HeliMission", prefabs, i => helicopter);
 		foreach (MissionObject mission in heliMissions)
 			Box(Obj("Checkpoint", mission.transform, 0, 130, 600).AddComponent<LevelEndHide>().gameObject, new Vector3(80, 80, 10), "Untagged", 2).isTrigger = true;
-		MissionObject[] privateMissions = Campaign("PrivateMission", prefabs, i => i % 2 == 0 ? (Aircraft)jetplane : drone, false);
-		MissionObject[] cargoMissions = Campaign("CargoMission", prefabs, i => antonov, false);
+		MissionObject[] privateMissions = Campaign("PrivateMission", prefabs, i => drone);
+		MissionObject[] cargoMissions = Campaign("CargoMission", prefabs, i => antonov);
 		foreach (MissionObject mission in cargoMissions)
 		{
 			speedLimiter limiter = Obj("SpeedLimit", mission.transform).AddComponent<speedLimiter>();
@@ -401,7 +398,7 @@ public static class Scene
 
 	static GameObject GearAnimation(Aircraft aircraft)
 	{
-		GameObject gear = Obj("Gear", aircraft.model);
+		GameObject gear = Obj("GearModel", aircraft.model);
 		gear.AddComponent<Animation>().clip = new AnimationClip { name = "Gear", length = 1 };
 		return gear;
 	}
@@ -416,9 +413,10 @@ public static class Scene
 		return pad;
 	}
 
-	static Hud Hud(Transform screen, lockInterface lockTarget)
+	/// <summary>The HUD; the Gear, Fire, Autopilot and Skip buttons are on it, so that what hides it hides them.</summary>
+	static Hud Hud(GameScreen gameScreen, lockInterface lockTarget)
 	{
-		Hud hud = Obj("HUD", screen).AddComponent<Hud>();
+		Hud hud = Obj("HUD", gameScreen.transform).AddComponent<Hud>();
 		Transform t = hud.transform;
 		hud.lockTarget = lockTarget;
 		hud.groundLine = Obj("GroundLine", t);
@@ -426,9 +424,9 @@ public static class Scene
 		hud.warningDisplay = Obj("Warning", t);
 		hud.warningTxt = Text("WarningText", hud.warningDisplay.transform);
 		hud.crashWarning = Text("CrashWarning", t, "PULL UP!").gameObject;
-		hud.landingGearObject = Obj("GearDisplay", t);
+		hud.landingGearObject = Button("Gear", t, gameScreen, "landingGearToggle");
 		hud.landingGearStateTxt = Text("GearState", hud.landingGearObject.transform);
-		hud.missileButton = Obj("MissileDisplay", t);
+		hud.missileButton = Button("Fire", t, gameScreen, "fireMissile");
 		hud.missileText = Text("MissileText", hud.missileButton.transform);
 		hud.airportHeightObject = Obj("AirportHeight", t);
 		hud.altitudeAirportTxt = Text("AirportAltitude", hud.airportHeightObject.transform);
@@ -444,6 +442,8 @@ public static class Scene
 		hud.autoPilotTxt = Text("AutopilotText", t);
 		hud.returnBase = Text("ReturnBase", t);
 		hud.cameraTxt = Text("CameraMode", t);
+		Button("Autopilot", t, gameScreen, "toggleAutoPilot");
+		Button("Skip", t, gameScreen, "skipLanding");
 		return hud;
 	}
 
@@ -481,8 +481,8 @@ public static class Scene
 		return level;
 	}
 
-	/// <summary>Fifteen missions from the home base, rewards rising; the jet list fights enemies.</summary>
-	static MissionObject[] Campaign(string name, Transform prefabs, Func<int, Aircraft> aircraft, bool combat)
+	/// <summary>Fifteen missions from the home base, rewards rising; those of the FighterJet fight enemies.</summary>
+	static MissionObject[] Campaign(string name, Transform prefabs, Func<int, Aircraft> aircraft)
 	{
 		MissionObject[] missions = new MissionObject[15];
 		for (int i = 0; i < missions.Length; i++)
@@ -494,7 +494,7 @@ public static class Scene
 			mission.isDay = i % 4 != 3;
 			mission.weather = i % 4;
 			mission.emergencyTimer = i % 5 == 4 ? 30 : 0;
-			if (combat && i > 0)
+			if (mission.mainAircraft is FighterJet && i > 0)
 			{
 				for (int e = 0; e < 1 + i / 4; e++) mission.enemyAIList.Add((i + e) % 7);
 				if (i % 3 == 0) mission.enemyAIList.Add(Enemy.TURRET);

@@ -162,9 +162,7 @@ public class AdvertTests : GameTest
 	{
 		Cached(Ads, "IconAdvert2", "IconAdvert10");
 		StartGame(File.ReadAllText(Path.Combine(data, "PlayerPrefs.txt")));
-		Run("tap MoreGamesButton");
-		Assert.False(Shown("Icons"));
-		Run("frames 2");
+		Run("tap MoreGamesButton", "frames 1");
 		Assert.True(Shown("Icons"));
 		Transform holder = Main.instance.moreGames.holder.transform;
 		Assert.Equal(new Vector3(2, -2, -1), holder.GetChild(1).localPosition);

@@ -52,6 +52,19 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
+	public void AnEnemyJetComesDownTowardThePlayersHeight()
+	{
+		StartGame();
+		Aircraft aircraft = Fly("PrivateCampaign");
+		Main.instance.airPaths = new AirPath[0];
+		enemyJet jet = (enemyJet)Main.instance.activeMission.addEnemy(Enemy.EVADE);
+		Run("frames 1");
+		jet.transform.position = aircraft.transform.position + aircraft.transform.forward * 300 + Vector3.up * 150;
+		jet.gameObject.SendMessage("updateGround");
+		Assert.True(FramesUntil(() => jet.transform.position.y < aircraft.transform.position.y + 30, 400));
+	}
+
+	[Fact]
 	public void TurretsStandInTheirAreaAndFireAtThePlayerAndEliteJetsTakeMoreHits()
 	{
 		StartGame();
@@ -66,6 +79,11 @@ public class CombatTests : GameTest
 			inArea |= Mathf.Abs(d.x) <= area.width && Mathf.Abs(d.z) <= area.height && d.y == 0;
 		}
 		Assert.True(inArea);
+		AirportData home = Main.instance.homeBase;
+		Bounds runway = new Bounds(home.transform.position, home.GetComponent<BoxCollider>().size);
+		foreach (turretSpawnPoint area in Main.instance.turretSpawnPoints)
+			foreach (Vector3 point in new[] { runway.min, runway.max, new Vector3(runway.min.x, 0, runway.max.z), new Vector3(runway.max.x, 0, runway.min.z), home.land, home.drop, home.align, home.pos })
+				Assert.True(new Vector2(area.transform.position.x - point.x, area.transform.position.z - point.z).magnitude > 600 + area.width + area.height);
 		aircraft.transform.position = turret.transform.position + new Vector3(0, 100, 300);
 		Run("frames 2");
 		Assert.Equal("AA MISSILE", Text("Level"));

@@ -13,7 +13,7 @@ public class FlightTests : GameTest
 		Assert.Equal("20 %", Text("CalibrateText"));
 		Run("frames 40");
 		Aircraft aircraft = Main.instance.activeMission.aircraft;
-		Assert.IsType<Jetplane>(aircraft);
+		Assert.IsType<Drone>(aircraft);
 		Assert.False(Shown("Loader"));
 		Assert.False(Shown("CalibrateDisplay"));
 
@@ -25,8 +25,8 @@ public class FlightTests : GameTest
 	[Fact]
 	public void StickAndTiltChangeSpeedAndHeightOnTheHud()
 	{
-		StartGame();
-		Aircraft aircraft = Fly("PrivateCampaign");
+		StartGame("flightTime=250\n");
+		Aircraft aircraft = Fly("Campaign", 3);
 		float height = aircraft.transform.position.y;
 		Run("stick right 0 1", "frames 150");
 		Assert.True(aircraft.forceFoward > 25);
@@ -35,6 +35,8 @@ public class FlightTests : GameTest
 		Run("tilt 0 -0.95 -0.7", "frames 100");
 		Assert.True(aircraft.transform.position.y > height + 10);
 		Assert.Equal(Color.green, Main.instance.gameScreen.HUD.altitudeTxt.color);
+		Run("show HUD");
+		Assert.Contains("Altitude \"" + Text("Altitude") + "\" RGBA(0.000, 1.000, 0.000, 1.000)", Output);
 		Assert.Equal(Mathf.RoundToInt(aircraft.transform.position.y).ToString(), Text("Altitude"));
 
 		Run("tilt 0 -0.45 -0.7", "frames 20");
@@ -71,8 +73,8 @@ public class FlightTests : GameTest
 	[Fact]
 	public void GearChangesAfterItsAnimationInFlightAndIsIgnoredOnTheGround()
 	{
-		StartGame();
-		Aircraft aircraft = Fly("PrivateCampaign");
+		StartGame("flightTime=250\n");
+		Aircraft aircraft = Fly("Campaign", 3);
 		Assert.False(aircraft.wheelDown);
 		Run("tap Gear", "frames 25");
 		Assert.False(aircraft.wheelDown);

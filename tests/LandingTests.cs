@@ -39,6 +39,7 @@ public class LandingTests : GameTest
 		Assert.Equal(0, (aircraft.transform.position - Main.instance.homeBase.spawnPos.position).magnitude, 1);
 		Run("frames 160");
 		Assert.True(Shown("SuccessScreen"));
+		Assert.Equal(0, Main.instance.airlinerCompleted);
 	}
 
 	[Fact]
@@ -78,10 +79,32 @@ public class LandingTests : GameTest
 		Run("tap Autopilot", "frames 50");
 		Assert.False(Main.instance.gamePad.rightPad.acceptInput);
 		Assert.NotEqual(Vector3.back, Main.instance.gamePad.leftPad.handle.localPosition);
-		Assert.True(FramesUntil(() => aircraft.state == Aircraft.COMPLETE, 6000));
-		Assert.True(aircraft.wheelDown);
 		Run("tap Autopilot");
 		Assert.True(Main.instance.gamePad.rightPad.acceptInput);
+		Run("tap Autopilot");
+		Assert.True(FramesUntil(() => aircraft.state == Aircraft.COMPLETE, 6000));
+		Assert.True(aircraft.wheelDown);
+	}
+
+	[Fact]
+	public void AfterACrashAlertClearsTheAutopilotGoesOnWithItsApproach()
+	{
+		StartGame("flightTime=250\n");
+		Fly("Campaign", 3);
+		Run("stick right 0 1", "tilt 0 -0.3 -0.7");
+		Assert.True(FramesUntil(() => Shown("CrashWarning"), 600));
+		Run("tap Autopilot");
+		Assert.True(FramesUntil(() => Output.Contains("align airport"), 1000));
+	}
+
+	[Fact]
+	public void NextLevelAfterTheFirstCampaignSuccessStartsTheMissionItUnlocked()
+	{
+		StartGame();
+		Fly("Campaign");
+		Run("tap Skip", "frames 200", "tap NextLevel");
+		Assert.True(Shown("CalibrateDisplay"));
+		Assert.Equal(1, Main.instance.levelSelect.levelSelected);
 	}
 }
 
@@ -97,6 +120,7 @@ public class CrashTests : GameTest
 		Run("frames 2");
 		Assert.Equal(Aircraft.HIT_GROUND, aircraft.state);
 		Assert.False(Shown("HUD"));
+		Assert.False(Shown("Skip"));
 		Assert.True(Shown("BigExplosion(Clone)"));
 		Run("frames 140");
 		Assert.False(Shown("FailScreen"));

@@ -64,6 +64,14 @@ public class MenuTests : GameTest
 		Assert.True(Shown("CalibrateDisplay"));
 		Assert.True(Main.instance.activeMission.freeFlight);
 	}
+
+	[Fact]
+	public void ATapHasAFrameOfItsOwnSoTheRebuiltListStartsItsOwnAircraft()
+	{
+		StartGame();
+		Run("tap Play", "tap Campaign", "tap Back", "tap HeliCampaign", "tap Level(Clone)#1", "tilt 0 -0.7 -0.7", "frames 40");
+		Assert.IsType<Helicopter>(Main.instance.activeMission.aircraft);
+	}
 }
 
 public class LevelSelectTests : GameTest

@@ -16,7 +16,6 @@ public class MissionTests : GameTest
 		Assert.Equal("Pilot! Engine failure! Emergency landing", Text("Chat"));
 		Assert.True(aircraft.arrived);
 
-		Run("tap Gear", "frames 60");
 		aircraft.transform.position = new Vector3(800, 36, 800);
 		Assert.True(FramesUntil(() => aircraft.isLanded, 200));
 		Assert.Equal(Aircraft.NORMAL, aircraft.state);
@@ -52,6 +51,8 @@ public class MissionTests : GameTest
 		StartGame("flightTime=100\n");
 		Aircraft aircraft = Fly("PrivateCampaign", 2);
 		Assert.True(Main.instance.weather.rain.emit);
+		Run("show Weather");
+		Assert.Matches("Rain [^\n]*emitting", Output);
 		Assert.Same(Main.instance.gameScreen.daySky, RenderSettings.skybox);
 
 		aircraft.transform.position = new Vector3(-2000, 130, 2000);
@@ -116,5 +117,7 @@ public class MissionTests : GameTest
 		Main.instance.gameScreen.successScreen.RateScreen.init();
 		Run("tap UnlockOk");
 		Assert.False(Shown("RateScreen"));
+		Run("quit");
+		Assert.Contains("rated=1", Saved());
 	}
 }

@@ -259,6 +259,7 @@ namespace UnityEngine
 		public static bool operator !=(Color a, Color b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Color c && c == this; }
 		public override int GetHashCode() { return (r, g, b, a).GetHashCode(); }
+		public override string ToString() { return "RGBA(" + r.ToString("0.000") + ", " + g.ToString("0.000") + ", " + b.ToString("0.000") + ", " + a.ToString("0.000") + ")"; }
 	}
 
 	public struct Rect
