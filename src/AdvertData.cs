@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 public class AdvertData
 {
@@ -29,8 +30,8 @@ public class AdvertData
 		// Only the exact lower-case string "true" counts; anything else, including a missing
 		// attribute, gives false.
 		hd = (data.GetAttribute("hd") == "true");
-		x = float.Parse(data.GetAttribute("x"));
-		y = float.Parse(data.GetAttribute("y"));
+		x = float.Parse(data.GetAttribute("x"), CultureInfo.InvariantCulture);
+		y = float.Parse(data.GetAttribute("y"), CultureInfo.InvariantCulture);
 		active = int.Parse(data.GetAttribute("active"));
 		
 		// Starts equal to slotid; InHouseAds.sort later strips trailing digits so "IconAdvert3"

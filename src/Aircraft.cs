@@ -687,9 +687,9 @@ public class Aircraft : MonoBehaviour {
                                     else
                                     {
                                         // Until the nose points within about 5 degrees of the
-                                        // anchor the craft holds still instead of turning, then it
+                                        // anchor the craft holds still while turning, then it
                                         // moves forward.
-                                        tiltInputX = 0;
+                                        inputThrottle = 0;
                                     }
 
                                     break;

@@ -60,8 +60,7 @@ public class Antonov : Aircraft
 		}
 		else
 		{
-			// Shows "FALSE" here, while the end of a gear change shows "OFF".
-			Main.instance.gameScreen.HUD.landingGearStateTxt.text = "FALSE";
+			Main.instance.gameScreen.HUD.landingGearStateTxt.text = "OFF";
 		}
 		
 		Main.instance.gameScreen.HUD.landingGearStateTxt.color = Color.green;
@@ -136,8 +135,7 @@ public class Antonov : Aircraft
 		dustGroundA.enableEmission = false;
 		dustGroundB.enableEmission = false;
 		
-		// Calls the base show method, not the hide method.
-		base.customShowLandingDust();
+		base.customHideLandingDust();
 	}
 	
 	public override void landingGearToggle()

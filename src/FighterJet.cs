@@ -198,8 +198,7 @@ public class FighterJet : Aircraft
 		dustGroundA.enableEmission = false;
 		dustGroundB.enableEmission = false;
 
-		// Calls the base show method, not the hide method.
-		base.customShowLandingDust();
+		base.customHideLandingDust();
 	}
 	
 	public override void landingGearToggle()

@@ -146,10 +146,8 @@ public class InHouseAds : MonoBehaviour
 			int bi = extractInt(b.slotid);
 			if(bi >= 0)
 			{
-				// Trailing zeros are lost here: "Icon05" yields 5, one digit, so the prefix keeps
-				// the "0".
-				string as_ = a.slotid.Substring(0,a.slotid.Length-(ai.ToString().Length));
-				string bs_ = b.slotid.Substring(0,b.slotid.Length-(bi.ToString().Length));
+				string as_ = a.slotid.TrimEnd('0','1','2','3','4','5','6','7','8','9');
+				string bs_ = b.slotid.TrimEnd('0','1','2','3','4','5','6','7','8','9');
 				a.slot = as_;
 				b.slot = bs_;
 				int temp = as_.CompareTo(bs_);

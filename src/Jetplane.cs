@@ -58,7 +58,7 @@ public class Jetplane : Aircraft
 		}
 		else
 		{
-			Main.instance.gameScreen.HUD.landingGearStateTxt.text = "FALSE";
+			Main.instance.gameScreen.HUD.landingGearStateTxt.text = "OFF";
 		}
 		
 		Main.instance.gameScreen.HUD.landingGearStateTxt.color = Color.green;
@@ -124,8 +124,7 @@ public class Jetplane : Aircraft
 		dustGroundA.enableEmission = false;
 		dustGroundB.enableEmission = false;
 		
-		// Calls the base show method, not the hide method.
-		base.customShowLandingDust();
+		base.customHideLandingDust();
 	}
 	
 	public override void landingGearToggle()

@@ -185,16 +185,15 @@ public class LevelSelect : MonoBehaviour {
 		}
 	}
 	
-	/// <summary>
-	/// Only refreshes the existing buttons; they are not rebuilt until rebuild is called.
-	/// </summary>
 	private void changeMode () {
 		isCampaign = !isCampaign; 
+		rebuild();
 		init();
 	}
 	
 	private void changeAircraft () {
 		aircraftMode = (aircraftMode + 1) % 4;
+		rebuild();
 		init();
 	}
 	

@@ -31,6 +31,7 @@ public class SoundHandler : MonoBehaviour {
 	public void playMusic(AudioClip music){
 		if(music == null){
 			musicSource.Stop();
+			musicSource.clip = null;
 		}
 		else{
 			if(musicSource.clip != music){

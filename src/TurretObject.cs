@@ -39,7 +39,7 @@ public class TurretObject : Enemy{
 	/// </summary>
 	void OnCollisionEnter(Collision collision){
 		string colliderTag = collision.contacts[0].otherCollider.tag;
-		if(colliderTag == "MissileEnemy"){
+		if(colliderTag == "MissileEnemy" || health == 0){
 			return;
 		}
 		health = 0;

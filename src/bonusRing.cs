@@ -25,7 +25,7 @@ public class bonusRing : MonoBehaviour {
 	
 	public void setup(float scale, int _value){
 		value = _value;
-		transform.localScale = Vector2.one * scale;
+		transform.localScale = Vector3.one * scale;
 		
 		// Samples terrain at three points across the ring's width to find the highest ground
 		// beneath it.

@@ -36,7 +36,6 @@ public class enemyJet : Enemy{
 	void Start () {
 		followPathDelay = Random.Range(0,30);
 		smoke.SetActive(false);
-		speed = Random.Range(30, 100);
 		
 		updateGroundTimer = Random.Range(1, 6);
 		
@@ -87,6 +86,7 @@ public class enemyJet : Enemy{
 		
 			case 1:
 				canFire = false;
+				speed = Random.Range(30, 100);
 				break;
 			
 			case 2:
@@ -174,7 +174,7 @@ public class enemyJet : Enemy{
 	}
 	
 	/// <summary>
-	/// The jet stays above 120, or above any terrain taller than 100 found below it.
+	/// The jet stays above 120, or 20 above any terrain taller than 100 found below it.
 	/// </summary>
 	void updateGround(){
 		RaycastHit hit;
@@ -185,7 +185,7 @@ public class enemyJet : Enemy{
 		
 		if(Physics.Raycast(targetPos, Vector3.down, out hit)){
 			if(hit.point.y >= 100){
-				groundTarget = hit.point.y;
+				groundTarget = hit.point.y + 20;
 			}
 		}
 	}
@@ -295,7 +295,7 @@ public class enemyJet : Enemy{
 							if(dir.z > 0 && Mathf.Abs(dir.x) < 50 && Mathf.Abs(dir.y) < 50){
 								missileHandler missile = (missileHandler)Instantiate(Main.instance.missile, transform.position, transform.rotation);
 								missile.init(Main.instance.activeMission.aircraft.transform, speed, 140, false);
-								missile.turnSpeed = turnSpeed;
+								missile.turnSpeed = missileTurnSpeed;
 								fireRate = fireRateMax;
 							}
 						}

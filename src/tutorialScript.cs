@@ -57,8 +57,8 @@ public class tutorialScript : MonoBehaviour
 
 	void FixedUpdate()
     {
-        // Mute is reapplied every step until the drone dies, when states 3 and 4 release it.
-        Calibrate.mute = true;
+        // Mute is reapplied every step until the drone dies, when state 3 releases it.
+        if (tutorialState < 4) Calibrate.mute = true;
 		// The aircraft is reread every step; nothing advances while it is null.
 		jet = Main.instance.activeMission.aircraft;
 
@@ -150,6 +150,7 @@ public class tutorialScript : MonoBehaviour
 						Vector3 posChat = Main.instance.gameScreen.HUD.catChatTxt.transform.position;
 						posChat.x = 1.0f;
 						posChat.y = 1.3f;
+						Main.instance.gameScreen.HUD.catChatTxt.transform.position = posChat;
 						Main.instance.gameScreen.HUD.catChatTxt.text = "Good job! return to base, You can land manually or just skip it";
 						Main.instance.gameScreen.HUD.updateCatChat("Good job! return to base, You can land manually or just skip it",0);
 

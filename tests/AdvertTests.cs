@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Http;
@@ -75,9 +76,15 @@ public class AdvertTests : GameTest
 	public void TheDaysCacheIsReadWithoutTheServerAndAnOldOneIsFetchedAgainOrKeptWhenTheServerFails()
 	{
 		Cached(Ads);
+		CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
 		Scene.BuildDemo();
 		Run("frames 1");
+		CultureInfo.CurrentCulture = culture;
 		Assert.True(InHouseAds.instance.ready);
+		Assert.Equal(1.5f, InHouseAds.instance.getAdverts("Banner")[0].x);
 		Assert.Contains("read local", Output);
 
 		string later = Path.Combine(data, "later");

@@ -96,6 +96,11 @@ public class CombatTests : GameTest
 		chaser.transform.rotation = aircraft.transform.rotation;
 		Assert.True(FramesUntil(() => Object.FindObjectsOfType<missileHandler>().Length > missiles, 5));
 
+		enemyJet dummy = (enemyJet)mission.addEnemy(Enemy.DUMB);
+		Vector3 at = dummy.transform.position;
+		Run("frames 20");
+		Assert.Equal(at, dummy.transform.position);
+
 		enemyJet legend = (enemyJet)mission.addEnemy(Enemy.LEGENDARY);
 		Assert.Equal(3, legend.health);
 		Run("frames 1");

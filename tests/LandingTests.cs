@@ -87,6 +87,16 @@ public class LandingTests : GameTest
 	}
 
 	[Fact]
+	public void AHelicopterOnAutopilotTurnsBackOverItsAnchor()
+	{
+		StartGame();
+		Aircraft aircraft = Fly("HeliCampaign");
+		Run("tap Autopilot", "frames 3000");
+		Vector3 off = aircraft.transform.position - Main.instance.activeMission.targetAirport.anchor.position;
+		Assert.True(new Vector2(off.x, off.z).magnitude < 20);
+	}
+
+	[Fact]
 	public void AfterACrashAlertClearsTheAutopilotGoesOnWithItsApproach()
 	{
 		StartGame("flightTime=250\n");

@@ -35,7 +35,7 @@ public class MenuTests : GameTest
 		Run("frames 20");
 		Assert.False(Shown("alarm"));
 
-		// The same track is not restarted; null stops the music.
+		// The same track is not restarted; null stops the music, and the same track then plays again.
 		main.soundHandler.musicSource.Stop();
 		main.soundHandler.playMusic(main.soundHandler.menuMusic);
 		Assert.False(main.soundHandler.musicSource.isPlaying);
@@ -43,6 +43,8 @@ public class MenuTests : GameTest
 		Assert.True(main.soundHandler.musicSource.isPlaying);
 		main.soundHandler.playMusic(null);
 		Assert.False(main.soundHandler.musicSource.isPlaying);
+		main.soundHandler.playMusic(main.soundHandler.gameNormalMusic);
+		Assert.True(main.soundHandler.musicSource.isPlaying);
 	}
 
 	[Fact]
@@ -134,11 +136,13 @@ public class LevelSelectTests : GameTest
 		Assert.IsType<FighterJet>(Main.instance.activeMission.aircraft);
 		Run("tap Back", "frames 1");
 
-		Run("tap ChangeAircraft", "tap ChangeMode");
+		Run("tap ChangeMode", "tap ChangeAircraft");
 		Assert.Equal(3, Main.instance.levelSelect.aircraftMode);
 		Assert.True(Main.instance.levelSelect.isCampaign);
+		Assert.Equal("Campaign", Text("Mode"));
+		Assert.Same(Main.instance.antonovMissions[0], Level(1).mission);
 
-		Run("tap FreeFlight");
+		Run("tap ChangeMode", "tap FreeFlight");
 		Assert.True(Main.instance.activeMission.freeFlight);
 		Assert.True(Shown("CalibrateDisplay"));
 	}

@@ -32,6 +32,7 @@ public class MissionTests : GameTest
 		Assert.Equal(5, rings.Length);
 		Assert.True(Vector3.Dot(rings[0].transform.position - aircraft.transform.position, aircraft.transform.forward) > 0);
 		Assert.Equal(30 + 2 * aircraft.ringSize, rings[0].transform.position.y, 1);
+		Assert.Equal(aircraft.ringSize, rings[0].transform.localScale.z);
 
 		aircraft.transform.position = rings[0].transform.position;
 		Run("frames 2");
@@ -79,6 +80,7 @@ public class MissionTests : GameTest
 		Assert.True(FramesUntil(() => Shown("LandingHint"), 200));
 		Run("frames 100", "tap Skip", "frames 2");
 		Assert.Equal("Good job training is over!", Main.instance.gameScreen.HUD.catChatTxt.text);
+		Assert.False(Calibrate.mute);
 	}
 
 	[Fact]
